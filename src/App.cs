@@ -240,10 +240,9 @@ namespace wordpass {
 
                 int iCandidateCount = aCandidates.Count;
                 ArrayList aChosen = new ArrayList();
-                // Uses <=, so up to iReplaceCount+1 positions are chosen, and never more than the
-                // number of letters the table covers. Removing each pick keeps positions from
-                // repeating.
-                for (int l = 0; l <= iReplaceCount && iCandidateCount > 0; l++) {
+                // Up to iReplaceCount positions are chosen, and never more than the number of
+                // letters the table covers. Removing each pick keeps positions from repeating.
+                for (int l = 0; l < iReplaceCount && iCandidateCount > 0; l++) {
                     int iPick = getRandomIndex(iCandidateCount);
                     aChosen.Add(aCandidates[iPick]);
                     aCandidates.RemoveAt(iPick);
