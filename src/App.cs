@@ -342,6 +342,7 @@ namespace wordpass {
             string sLine = null;
             string[] aFields = null;
 
+            using (oReader)
             while (true) {
                 sLine = oReader.ReadLine();
                 if (sLine == null) {
