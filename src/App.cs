@@ -19,7 +19,7 @@ namespace wordpass {
     /// </summary>
     static class App {
 
-        public const long STD_INPUT_HANDLE = -10L;
+        public const int STD_INPUT_HANDLE = -10;
         /// <summary>
         /// Raw console input-mode bit masks passed to SetConsoleMode; 'on' is the mode used while
         /// waiting for a keypress.
@@ -222,7 +222,7 @@ namespace wordpass {
             int iLength = sWord.Length;
             // Example: a 6-letter word at complexity 50 gives 6*50/100 = 3. Conversion.Int floors,
             // so a 5-letter word gives 2.
-            int iReplaceCount = (int)Math.Round(Conversion.Int(iLength * iComplexity / 100d));
+            int iReplaceCount = (int)Conversion.Int(iLength * iComplexity / 100d);
             char[] aWord = sWord.ToCharArray();
 
             for (int i = 1; i <= iNumber; i++) {
@@ -309,14 +309,14 @@ namespace wordpass {
         }
 
         private static int getConsoleOptions() {
-            int hInput = GetStdHandle((int)STD_INPUT_HANDLE);
+            int hInput = GetStdHandle(STD_INPUT_HANDLE);
             int iMode = 0;
             GetConsoleMode(hInput, ref iMode);
             return iMode;
         }
 
         private static bool setConsoleOptions(int iMode) {
-            int hInput = GetStdHandle((int)STD_INPUT_HANDLE);
+            int hInput = GetStdHandle(STD_INPUT_HANDLE);
             int iResult = SetConsoleMode(hInput, iMode);
             return iResult != 0;
         }
