@@ -238,24 +238,19 @@ namespace wordpass {
                     }
                 }
 
-                int iCandidateCount = aCandidates.Count;
                 ArrayList aChosen = new ArrayList();
                 // Up to iReplaceCount positions are chosen, and never more than the number of
                 // letters the table covers. Removing each pick keeps positions from repeating.
-                for (int l = 0; l < iReplaceCount && iCandidateCount > 0; l++) {
-                    int iPick = getRandomIndex(iCandidateCount);
+                for (int l = 0; l < iReplaceCount && aCandidates.Count > 0; l++) {
+                    int iPick = getRandomIndex(aCandidates.Count);
                     aChosen.Add(aCandidates[iPick]);
                     aCandidates.RemoveAt(iPick);
-                    iCandidateCount--;
                 }
 
                 for (int p = 0; p <= aChosen.Count - 1; p++) {
                     int iPosition = Conversions.ToInteger(aChosen[p]);
-                    char cOriginal = aWord[iPosition];
-                    char[] aSubstitutes = dSubstitutionTable[cOriginal];
-                    int iSubstituteCount = aSubstitutes.Length;
-                    int iSubstitute = getRandomIndex(iSubstituteCount);
-                    aPassword[iPosition] = aSubstitutes[iSubstitute];
+                    char[] aSubstitutes = dSubstitutionTable[aWord[iPosition]];
+                    aPassword[iPosition] = aSubstitutes[getRandomIndex(aSubstitutes.Length)];
                 }
 
                 foreach (char c in aPassword) {
@@ -317,8 +312,7 @@ namespace wordpass {
 
         private static bool setConsoleOptions(int iMode) {
             int hInput = GetStdHandle(STD_INPUT_HANDLE);
-            int iResult = SetConsoleMode(hInput, iMode);
-            return iResult != 0;
+            return SetConsoleMode(hInput, iMode) != 0;
         }
 
         /// <summary>
