@@ -276,9 +276,8 @@ namespace wordpass {
             return (int)(BitConverter.ToUInt32(aBytes, 0) % (uint)iCount);
         }
 
-        private static void showPasswords(ArrayList sPasswords) {
-            foreach (object oPassword in sPasswords) {
-                string sPassword = Conversions.ToString(oPassword);
+        private static void showPasswords(ArrayList aPasswords) {
+            foreach (string sPassword in aPasswords) {
                 Console.WriteLine(sPassword);
             }
         }
